@@ -19,9 +19,7 @@ public static class stage
 
     private static void Main()
     {
-        register();
-        SceneManager.LoadScene("mainMenu");
-        Engine.Frame(0f);
+        start("mainMenu");
         Console.WriteLine(screen());
         string line;
         while (!Application.quitRequested && (line = Console.ReadLine()) != null)
@@ -31,10 +29,16 @@ public static class stage
         }
     }
 
-    public static void register()
+    /// <summary>
+    /// Registers both scenes, releases every control and loads the scene asked for.
+    /// </summary>
+    public static void start(string scene)
     {
         SceneManager.builders["mainMenu"] = buildMenu;
         SceneManager.builders["mainScene"] = buildMatch;
+        step("0");
+        SceneManager.LoadScene(scene);
+        Engine.Frame(0f);
     }
 
     /// <summary>
