@@ -32,22 +32,22 @@ public class jobTests
     [Fact]
     public void startGameLoadsTheMatch()
     {
-        stage.start("mainMenu");
-        stage.step("click startGame");
+        gameStage.start("mainMenu");
+        gameStage.step("click startGame");
         Assert.Equal("mainScene", SceneManager.loadedScene);
     }
 
     [Fact]
     public void helpShowsUntilEitherPlayersFretOne()
     {
-        stage.start("mainMenu");
+        gameStage.start("mainMenu");
         GameObject panel = find<mainMenuButtons>()[0].howToPanel;
         Assert.False(panel.activeSelf);
         foreach (string fret in new[] { "P1Fret1", "P2Fret1" })
         {
-            stage.step("click displayHelp");
+            gameStage.step("click displayHelp");
             Assert.True(panel.activeSelf);
-            stage.step("0.1 " + fret);
+            gameStage.step("0.1 " + fret);
             Assert.False(panel.activeSelf);
         }
     }
@@ -55,8 +55,8 @@ public class jobTests
     [Fact]
     public void quitEndsTheProgram()
     {
-        stage.start("mainMenu");
-        stage.step("click quitGame");
+        gameStage.start("mainMenu");
+        gameStage.step("click quitGame");
         Assert.True(Application.quitRequested);
         Application.quitRequested = false;
     }
@@ -64,13 +64,13 @@ public class jobTests
     [Fact]
     public void matchStartsAfreshWithSixSpeakersAndFiveSpotlights()
     {
-        stage.start("mainScene");
+        gameStage.start("mainScene");
         gameControl.P1HP = 0;
         gameControl.P2HP = 20;
         gameControl.P1Stam = 9f;
         gameControl.P2Stam = 9f;
         Time.timeScale = 0f;
-        stage.step("0.0167");
+        gameStage.step("0.0167");
         Assert.Equal((100, 100, 0f, 0f, 1f), (gameControl.P1HP, gameControl.P2HP, gameControl.P1Stam, gameControl.P2Stam, Time.timeScale));
         for (int i = 0; i < 6; i++)
         {
@@ -94,8 +94,8 @@ public class jobTests
     [InlineData("P2Whammy=0.7", 5)]
     public void whammyOrWigglePicksTheGreenSpeaker(string controls, int picked)
     {
-        stage.start("mainScene");
-        stage.step("0.1 " + controls);
+        gameStage.start("mainScene");
+        gameStage.step("0.1 " + controls);
         for (int i = picked / 3 * 3; i < picked / 3 * 3 + 3; i++)
         {
             Color expected = i == picked ? new Color32(50, 255, 50, 255) : Color.white;
@@ -106,9 +106,9 @@ public class jobTests
     [Fact]
     public void strumUpFiresABulletOfTheHeldFretsTowardTheOtherSide()
     {
-        stage.start("mainScene");
-        stage.step("3");
-        stage.step("0.0167 P1Fret0 P1Fret2 P1Strum=1 P2Fret4 P2Strum=1");
+        gameStage.start("mainScene");
+        gameStage.step("3");
+        gameStage.step("0.0167 P1Fret0 P1Fret2 P1Strum=1 P2Fret4 P2Strum=1");
         Assert.Equal(1f, gameControl.P1Stam, 1);
         Assert.Equal(2f, gameControl.P2Stam, 1);
         Assert.Equal(new[] { "Cs2", "E2" }, find<AudioSource>().SelectMany(a => a.played).Select(c => c.name).ToArray());
@@ -121,7 +121,7 @@ public class jobTests
         Assert.All(right.gameObject.GetComponentsInChildren<SpriteRenderer>(), s => Assert.True(s.flipX));
         float leftX = left.transform.position.x;
         float rightX = right.transform.position.x;
-        stage.step("1");
+        gameStage.step("1");
         Assert.Equal(leftX + 1f, left.transform.position.x, 2);
         Assert.Equal(rightX - 1f, right.transform.position.x, 2);
     }
@@ -129,13 +129,13 @@ public class jobTests
     [Fact]
     public void strumWithNoFretOrTooLittleStaminaFiresNothing()
     {
-        stage.start("mainScene");
-        stage.step("1.5");
-        stage.step("0.0167 P1Strum=1");
+        gameStage.start("mainScene");
+        gameStage.step("1.5");
+        gameStage.step("0.0167 P1Strum=1");
         Assert.Empty(find<projectileColliding>());
         Assert.Equal(1.5f, gameControl.P1Stam, 1);
-        stage.step("0.0167");
-        stage.step("0.0167 P1Fret0 P1Fret1 P1Strum=1");
+        gameStage.step("0.0167");
+        gameStage.step("0.0167 P1Fret0 P1Fret1 P1Strum=1");
         Assert.Empty(find<projectileColliding>());
         Assert.Equal(0f, gameControl.P1Stam);
     }
@@ -143,28 +143,28 @@ public class jobTests
     [Fact]
     public void aSpeakerFiresOneBulletASecondAndOneShieldEachThirdOfOne()
     {
-        stage.start("mainScene");
-        stage.step("5");
-        stage.step("0.0167 P1Fret0 P1Strum=1 P2Fret0 P2Strum=-1");
-        stage.step("0.0167");
-        stage.step("0.0167 P1Fret0 P1Strum=1 P2Fret0 P2Strum=-1");
+        gameStage.start("mainScene");
+        gameStage.step("5");
+        gameStage.step("0.0167 P1Fret0 P1Strum=1 P2Fret0 P2Strum=-1");
+        gameStage.step("0.0167");
+        gameStage.step("0.0167 P1Fret0 P1Strum=1 P2Fret0 P2Strum=-1");
         Assert.Single(tagged("leftProjectile"));
         Assert.Single(tagged("rightShield"));
-        stage.step("0.3");
-        stage.step("0.0167 P1Fret0 P1Strum=1 P2Fret0 P2Strum=-1");
+        gameStage.step("0.3");
+        gameStage.step("0.0167 P1Fret0 P1Strum=1 P2Fret0 P2Strum=-1");
         Assert.Single(tagged("leftProjectile"));
         Assert.Equal(2, tagged("rightShield").Length);
-        stage.step("0.7");
-        stage.step("0.0167 P1Fret0 P1Strum=1");
+        gameStage.step("0.7");
+        gameStage.step("0.0167 P1Fret0 P1Strum=1");
         Assert.Equal(2, tagged("leftProjectile").Length);
     }
 
     [Fact]
     public void strumDownRaisesAFreeShieldInFrontOfTheSpeakerForHalfASecond()
     {
-        stage.start("mainScene");
-        stage.step("1");
-        stage.step("0.0167 P1Fret0 P1Strum=-1 P2Fret1 P2Strum=-1 P2Whammy=0.7");
+        gameStage.start("mainScene");
+        gameStage.step("1");
+        gameStage.step("0.0167 P1Fret0 P1Strum=-1 P2Fret1 P2Strum=-1 P2Whammy=0.7");
         projectileColliding left = tagged("leftShield").Single();
         projectileColliding right = tagged("rightShield").Single();
         Assert.Equal(("10000", "01000"), (left.fretID, right.fretID));
@@ -175,9 +175,9 @@ public class jobTests
         Assert.Equal(new[] { Color.black, red, Color.black, Color.black, Color.black }, arrows(right));
         Assert.All(right.gameObject.GetComponentsInChildren<SpriteRenderer>(), s => Assert.True(s.flipX));
         Assert.Equal(1f, gameControl.P1Stam, 1);
-        stage.step("0.45");
+        gameStage.step("0.45");
         Assert.Equal(2, find<projectileColliding>().Length);
-        stage.step("0.1");
+        gameStage.step("0.1");
         Assert.Empty(find<projectileColliding>());
     }
 
@@ -187,12 +187,12 @@ public class jobTests
     [InlineData("P2Fret1", 90, 15f)]
     public void aBulletHitsTheSpeakerUnlessAShieldOfItsFretsStopsIt(string shieldFrets, int health, float stamina)
     {
-        stage.start("mainScene");
-        stage.step("16");
-        stage.step("0.0167 P1Fret0 P1Strum=1");
-        stage.step("3.9");
-        stage.step("0.0167 P2Strum=-1 " + shieldFrets);
-        stage.step("1");
+        gameStage.start("mainScene");
+        gameStage.step("16");
+        gameStage.step("0.0167 P1Fret0 P1Strum=1");
+        gameStage.step("3.9");
+        gameStage.step("0.0167 P2Strum=-1 " + shieldFrets);
+        gameStage.step("1");
         Assert.Equal((health, stamina), (gameControl.P2HP, gameControl.P2Stam));
         Assert.Equal(health < 100, gameControl.speakers[4].GetComponent<ParticleSystem>().played);
         Assert.Empty(find<projectileColliding>());
@@ -201,14 +201,14 @@ public class jobTests
     [Fact]
     public void speakersLookDamagedBelowHalfHealth()
     {
-        stage.start("mainScene");
-        stage.step("0.1");
+        gameStage.start("mainScene");
+        gameStage.step("0.1");
         Mesh whole = gameControl.speakers[0].GetComponent<MeshFilter>().mesh;
         gameControl.P1HP = 50;
-        stage.step("0.1");
+        gameStage.step("0.1");
         Assert.Equal(whole, gameControl.speakers[0].GetComponent<MeshFilter>().mesh);
         gameControl.P1HP = 40;
-        stage.step("0.1");
+        gameStage.step("0.1");
         for (int i = 0; i < 6; i++)
         {
             Mesh mesh = gameControl.speakers[i].GetComponent<MeshFilter>().mesh;
@@ -219,55 +219,55 @@ public class jobTests
     [Fact]
     public void staminaGrowsToFifteenAndTheMusicSpeedsUpWithTheLowestHealth()
     {
-        stage.start("mainScene");
+        gameStage.start("mainScene");
         Animator animation = find<gameControl>()[0].loopingManimation;
-        stage.step("2");
+        gameStage.step("2");
         Assert.Equal(2f, gameControl.P1Stam, 1);
         Assert.Equal(2f, gameControl.P2Stam, 1);
         Assert.Equal(1.5f, animation.speed);
         gameControl.P1HP = 80;
         gameControl.P2HP = 60;
-        stage.step("14");
+        gameStage.step("14");
         Assert.Equal((15f, 15f, 2.5f), (gameControl.P1Stam, gameControl.P2Stam, animation.speed));
     }
 
     [Fact]
     public void roundEndsAtZeroHealthAndFretZeroAfterASecondReturnsToAFreshMatch()
     {
-        stage.start("mainScene");
+        gameStage.start("mainScene");
         gameControl control = find<gameControl>()[0];
-        stage.step("1");
+        gameStage.step("1");
         gameControl.P1HP = 0;
-        stage.step("0.5 P1Fret0");
+        gameStage.step("0.5 P1Fret0");
         Assert.Equal((false, true, 0f), (control.P1Win.activeSelf, control.P2Win.activeSelf, Time.timeScale));
         Assert.Equal("mainScene", SceneManager.loadedScene);
-        stage.step("0.6 P2Fret0");
+        gameStage.step("0.6 P2Fret0");
         Assert.Equal("mainMenu", SceneManager.loadedScene);
-        stage.step("click startGame");
-        stage.step("0.0167");
+        gameStage.step("click startGame");
+        gameStage.step("0.0167");
         Assert.Equal((100, 100, 0f, 0f, 1f), (gameControl.P1HP, gameControl.P2HP, gameControl.P1Stam, gameControl.P2Stam, Time.timeScale));
-        stage.step("1");
+        gameStage.step("1");
         Assert.Equal(1f, gameControl.P1Stam, 1);
     }
 
     [Fact]
     public void timeoutWithEqualHealthGoesToPlayerOne()
     {
-        stage.start("mainScene");
+        gameStage.start("mainScene");
         gameControl control = find<gameControl>()[0];
-        stage.step("89.5");
+        gameStage.step("89.5");
         Assert.False(control.P1Win.activeSelf);
-        stage.step("1");
+        gameStage.step("1");
         Assert.Equal((true, false, 0f), (control.P1Win.activeSelf, control.P2Win.activeSelf, Time.timeScale));
     }
 
     [Fact]
     public void barsAndTimerShowHealthStaminaAndSecondsLeft()
     {
-        stage.start("mainScene");
-        stage.step("3.5");
+        gameStage.start("mainScene");
+        gameStage.step("3.5");
         gameControl.P2HP = 70;
-        stage.step("0.0167");
+        gameStage.step("0.0167");
         GUIBars[] bars = find<GUIBars>();
         Assert.Equal((1f, 0.7f), (bars[0].health.fillAmount, bars[1].health.fillAmount));
         Assert.Equal(3.5f / 15f, bars[0].stamina.fillAmount, 2);
@@ -278,8 +278,8 @@ public class jobTests
     [Fact]
     public void theColouredLightCyclesAndSpotlightsSweepWithinTheirArcs()
     {
-        stage.start("mainScene");
-        stage.step("0.0334");
+        gameStage.start("mainScene");
+        gameStage.step("0.0334");
         Light light = find<lightColourising>()[0].colouredLight;
         Assert.Equal((0f, 1f), (light.color.g, light.color.b));
         Transform[] spotlights = find<spotlightHandler>().Select(s => s.transform).ToArray();
@@ -288,7 +288,7 @@ public class jobTests
         List<Vector3>[] angles = spotlights.Select(s => new List<Vector3>()).ToArray();
         for (int frame = 0; frame < 62 * 60; frame++)
         {
-            stage.step("0.0167");
+            gameStage.step("0.0167");
             (float, float, float) colour = (light.color.r, light.color.g, light.color.b);
             if (new[] { colour.Item1, colour.Item2, colour.Item3 }.All(c => c == 0f || c == 1f) && (corners.Count == 0 || !corners[^1].Equals(colour)))
             {

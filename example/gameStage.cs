@@ -13,7 +13,7 @@ using Object = UnityEngine.Object;
 /// placeholders for the art; the two guitar controllers read as typed lines; the screen printed as
 /// text.
 /// </summary>
-public static class stage
+public static class gameStage
 {
     private static readonly string[] rows = { "bottom", "middle", "top" };
 
