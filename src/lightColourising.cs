@@ -8,6 +8,7 @@ public class lightColourising : MonoBehaviour
     public Light colouredLight;
     private Color32 shade = new Color32(0, 0, 255, 0);
     private int colourationPhase = 0;
+    private float colourRemainder = 0f;
     // Start is called before the first frame update
     private void Start()
     {
@@ -15,11 +16,14 @@ public class lightColourising : MonoBehaviour
 
     private int boostColourVal(byte shaderByte) // I couldn't think of a name for this that wasn't awful
     {
-        // Adds about 100 per second; the int cast truncates, so very short frames can add 0.
-        int colourVal = (int)(shaderByte + (Time.deltaTime * 100f));
+        // Adds 100 per second; the part the int cast drops is kept for the next frame, so short frames still add up.
+        float rampedVal = shaderByte + colourRemainder + (Time.deltaTime * 100f);
+        int colourVal = (int)rampedVal;
+        colourRemainder = rampedVal - colourVal;
         if (colourVal > 255)
         {
             colourVal = 255;
+            colourRemainder = 0f;
             // Reaching a bound advances the phase, so each ramp runs until the channel saturates.
             colourationPhase++;
         }
@@ -30,10 +34,13 @@ public class lightColourising : MonoBehaviour
     private int reduceColourVal(byte shaderByte)
     {
         // A negative result is clamped to 0 below before the byte cast, so it cannot wrap to 255.
-        int colourVal = (int)(shaderByte - (Time.deltaTime * 100f));
+        float rampedVal = shaderByte + colourRemainder - (Time.deltaTime * 100f);
+        int colourVal = (int)rampedVal;
+        colourRemainder = rampedVal - colourVal;
         if (colourVal < 0)
         {
             colourVal = 0;
+            colourRemainder = 0f;
             colourationPhase++;
         }
 

@@ -309,5 +309,15 @@ public class jobTests
             Assert.All(sweep, a => Assert.InRange(a.x, 24.8f, 55.2f));
         });
         Assert.Equal(5, angles.Select(sweep => sweep[^1].y).Distinct().Count());
+
+        // At 200 frames a second each frame adds half a step, and red still fills.
+        gameStage.start("mainScene");
+        light = find<lightColourising>()[0].colouredLight;
+        for (int frame = 0; frame < 3 * 200; frame++)
+        {
+            Engine.Frame(1f / 200f);
+        }
+
+        Assert.Equal(1f, light.color.r);
     }
 }
